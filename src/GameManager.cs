@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using Rooster;
 
 /// <summary>
 /// Holds score, time and move counters and the suit-pile rules shared by manual play and auto

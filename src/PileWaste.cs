@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
+using Rooster;
 
 public class pileWaste: Pile {
     private List<Transform> wasteList;

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// One of the 52 cards: id / 13 is its suit and id % 13 its rank. It starts face down.
+/// </summary>
+public class Card {
+    public enum Rang { As, Two, Three, Four, Five, Six, Seven, Eight, Nine, Ten, Jack, Queen, King }
+
+    public int id;
+    public int suidId;
+    public Rang hasRang;
+    public int stt;
+    public GameObject gameobject;
+
+    private bool visible;
+    private bool scored;
+    private tk2dSprite sprite;
+
+    public Card(int id) {
+        this.id = id;
+        suidId = id / 13;
+        hasRang = (Rang)(id % 13);
+        stt = id % 13 + 1;
+        gameobject = Object.Instantiate(GameManager.Instance.cardPref);
+        gameobject.name = hasRang + "_" + suidId;
+        gameobject.AddComponent<cardScript>().card = this;
+        sprite = gameobject.GetComponent<tk2dSprite>();
+        sprite.SetSprite("back");
+    }
+
+    public bool isVisible() {
+        return visible;
+    }
+
+    // Turns the card over and shows its face or its back.
+    public void flip() {
+        visible = !visible;
+        sprite.SetSprite(visible ? gameobject.name : "back");
+    }
+
+    public void SetOrder(int order) {
+        sprite.SortingOrder = order;
+    }
+
+    // Whether this card has scored before; from now on it has.
+    public bool didCardScore() {
+        bool didScore = scored;
+        scored = true;
+        return didScore;
+    }
+}

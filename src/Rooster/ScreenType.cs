@@ -1,0 +1,8 @@
+namespace Rooster
+{
+    public enum ScreenType
+    {
+        LandScape,
+        Portrait
+    }
+}
