@@ -154,7 +154,7 @@ public class GameManager : Singleton<GameManager>
                             pileSuitItem.addCard(c);
 
                             Card cardTop = pileSuitItem.firstCard();
-                            // A card scores 20 only once, going by the suit pile's first card.
+                            // A card scores 20 only once, going by the card just added.
                             if (!cardTop.didCardScore())
                             {
                                 UpdateScore(20);
@@ -166,7 +166,7 @@ public class GameManager : Singleton<GameManager>
                         listCardEnd.Add(c);
                         pileSuitItem.addCard(c);
 
-                        Card cardTop = pileSuitItem.firstCard();
+                        Card cardTop = pileSuitItem.lastCard();
                         if (!cardTop.didCardScore())
                         {
                             UpdateScore(20);
@@ -234,7 +234,7 @@ public class GameManager : Singleton<GameManager>
                 table.removeCard(item);
                 pileSuitItem.addCard(item);
 
-                Card cardTop = pileSuitItem.firstCard();
+                Card cardTop = pileSuitItem.lastCard();
                 if (!cardTop.didCardScore())
                 {
                     CheckShowAutoComplete();

@@ -153,6 +153,27 @@ public class GameTests : EngineTest
         Engine.Run(7f);
         Assert.All(game.tablePile, p => Assert.Equal(0, p.count()));
         Assert.All(game.suitPile, p => Assert.Equal(13, p.count()));
+        Assert.Equal(52 * 20, GameManager.Instance.totalScore);
+    }
+
+    [Fact]
+    public void EachCardScoresOnceOnItsSuitPile()
+    {
+        GameScript game = NewGame();
+        GameManager manager = GameManager.Instance;
+        Card ace = Put(game, 13, game.tablePile[0]);
+        Card two = Put(game, 14, game.tablePile[1]);
+
+        manager.AutoAddCardToSuit(ace, game.tablePile[0]);
+        manager.AutoAddCardToSuit(two, game.tablePile[1]);
+        Assert.Equal(40, manager.totalScore);
+        Assert.Equal(2, manager.totalMove);
+
+        game.GetPileSuit(1).removeCard(two);
+        game.tablePile[1].addCard(two);
+        manager.AutoAddCardToSuit(two, game.tablePile[1]);
+        Assert.Same(two, game.GetPileSuit(1).lastCard());
+        Assert.Equal(40, manager.totalScore);
     }
 
     [Fact]
