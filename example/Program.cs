@@ -95,7 +95,9 @@ public static class Program
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length >= 3 && words[0] == "send")
             {
-                // An optional fourth word picks the n-th object of that name, e.g. a row of a list.
+                // Input arrives within a frame, after a new scene's Start. An optional fourth word
+                // picks the n-th object of that name, e.g. a row of a list.
+                Engine.Run(Time.deltaTime);
                 GameObject target = Engine.objects.Where(go => go.name == words[1]).ElementAtOrDefault(words.Length > 3 ? int.Parse(words[3]) - 1 : 0);
                 if (target == null)
                 {
@@ -130,6 +132,7 @@ public static class Program
             tk2dSprite sprite = go.GetComponent<tk2dSprite>();
             Texture2D icon = go.GetComponent<UITexture>()?.mainTexture as Texture2D;
             Console.WriteLine("  " + go.name + " " + go.transform.position
+                + (go.transform.localScale.x != 1 ? " scale=" + go.transform.localScale.x.ToString("0.00") : "")
                 + (text != null ? " text=\"" + text + "\"" : "")
                 + (sprite != null ? " sprite=" + sprite.spriteName + " order=" + sprite.SortingOrder : "")
                 + (icon != null ? " icon=" + icon.GetRawTextureData().Length + " bytes" : ""));
