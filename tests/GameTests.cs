@@ -97,12 +97,12 @@ public class GameTests : EngineTest
         game.deckPile.firstCard().gameobject.SendMessage("OnMouseDown");
         Engine.Run(0.5f);
         Assert.Equal(new[] { -2.4f, -2.4f, -2.4f, -2.4f, -2.1f, -1.8f }, X(game.wastePile));
-        Assert.Equal("2", GameManager.Instance.txtMove.text);
 
         game.deckPile.cards.RemoveRange(0, 16);
         game.deckPile.firstCard().gameobject.SendMessage("OnMouseDown");
         Assert.Equal(0, game.deckPile.count());
         Assert.Equal(8, game.wastePile.count());
+        Assert.Equal("3", GameManager.Instance.txtMove.text);
     }
 
     [Fact]
