@@ -121,6 +121,7 @@ public static class Program
                 Console.WriteLine("commands: send OBJECT MESSAGE [N] | wait SECONDS | show");
             }
         }
+        PlayerPrefs.Save();
     }
 
     static void Show()

@@ -314,7 +314,7 @@ namespace UnityEngine
         public static void OpenURL(string url) => Console.WriteLine("[OpenURL] " + url);
     }
 
-    /// <summary>Kept as JSON in PlayerPrefs.json in the working directory.</summary>
+    /// <summary>Kept in memory and written by Save, as JSON, to PlayerPrefs.json in the working directory.</summary>
     public static class PlayerPrefs
     {
         const string file = "PlayerPrefs.json";
@@ -328,11 +328,9 @@ namespace UnityEngine
 
         public static string GetString(string key) => Prefs.TryGetValue(key, out string value) ? value : "";
 
-        public static void SetString(string key, string value)
-        {
-            Prefs[key] = value;
-            File.WriteAllText(file, JsonConvert.SerializeObject(Prefs));
-        }
+        public static void SetString(string key, string value) => Prefs[key] = value;
+
+        public static void Save() => File.WriteAllText(file, JsonConvert.SerializeObject(Prefs));
 
         public static void DeleteAll()
         {
