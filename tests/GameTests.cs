@@ -111,10 +111,10 @@ public class GameTests : EngineTest
         GameScript game = NewGame();
         SoundManager.Instance.SoundOn();
         pileTable pile = game.tablePile[1];
-        pile.cards.Clear();
+        Card five = Put(game, 4, game.tablePile[3]);
         Card two = Put(game, 1, pile, false);
         Card ace = Put(game, 0, pile);
-        Card five = Put(game, 4, game.tablePile[3]);
+        pile.cards.RemoveAll(c => c != two && c != ace);
 
         five.gameobject.SendMessage("OnMouseDown");
         Assert.Same(five, game.tablePile[3].lastCard());
