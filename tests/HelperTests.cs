@@ -50,8 +50,12 @@ public class HelperTests : EngineTest
     [Fact]
     public void SingletonOutlivesASceneLoadSingletonGameDoesNotAndADuplicateIsDestroyed()
     {
+        GameObject older = new GameObject("older");
         Kept kept = Kept.Instance;
         SceneOnly sceneOnly = SceneOnly.Instance;
+        // A copy found before the established instance is still the one destroyed.
+        Assert.True(older.AddComponent<Kept>() == null);
+        Assert.True(kept != null);
 
         Application.LoadLevel("menu");
         Assert.Same(kept, Kept.Instance);

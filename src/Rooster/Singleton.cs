@@ -9,11 +9,10 @@ namespace Rooster
     {
         public virtual void Awake()
         {
-            // Only the second found instance is destroyed; a third or later one stays.
-            T[] instances = FindObjectsOfType<T>();
-            if (instances.Length > 1)
+            // Any instance but the established one destroys itself, whatever order they are found in.
+            if (Instance != this)
             {
-                Destroy(instances[1].gameObject);
+                Destroy(gameObject);
             }
         }
 
