@@ -362,7 +362,7 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP request, done by the time the coroutine that yields it resumes; a failure leaves it empty.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly byte[] bytes = new byte[0];
@@ -387,6 +387,11 @@ namespace UnityEngine
         public string text => Encoding.UTF8.GetString(bytes);
 
         public Texture2D texture => new Texture2D(bytes);
+
+        /// <summary>Unity releases the native request here; this stand-in holds none.</summary>
+        public void Dispose()
+        {
+        }
     }
 
     public class Shader : Object

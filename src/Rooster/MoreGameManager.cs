@@ -66,6 +66,7 @@ namespace Rooster
             {
                 icon.mainTexture = www.texture;
             }
+            www.Dispose();
         }
 
         public void OnClickBack()

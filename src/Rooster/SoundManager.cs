@@ -42,7 +42,7 @@ namespace Rooster
 
         /// <summary>
         /// isReload true leaves other tracks playing; otherwise all are stopped first. An unknown
-        /// name throws when clipMusic is read.
+        /// name plays nothing and stops nothing.
         /// </summary>
         public void PlayMusic(string musicName, bool isReload)
         {
@@ -52,6 +52,10 @@ namespace Rooster
                 return;
             }
             AudioClip clipMusic = musics.SingleOrDefault(d => d.name == musicName);
+            if (clipMusic == null)
+            {
+                return;
+            }
             if (musicList.Count > 0 && isReload == false)
             {
                 foreach (var audioSource in musicList)
@@ -67,9 +71,8 @@ namespace Rooster
             {
                 if (!musicConfig.isPlaying)
                 {
+                    musicConfig.volume = volumeMusic;
                     musicConfig.Play();
-                    // A reused source keeps the volume it had when created; volumeMusic changes
-                    // later do not reach it.
                     musicConfig.loop = true;
                 }
             }
