@@ -7,7 +7,7 @@ public class Card {
     public enum Rang { As, Two, Three, Four, Five, Six, Seven, Eight, Nine, Ten, Jack, Queen, King }
 
     public int id;
-    public int suidId;
+    public int suitId;
     public Rang hasRang;
     public int stt;
     public GameObject gameobject;
@@ -18,11 +18,11 @@ public class Card {
 
     public Card(int id) {
         this.id = id;
-        suidId = id / 13;
+        suitId = id / 13;
         hasRang = (Rang)(id % 13);
         stt = id % 13 + 1;
         gameobject = Object.Instantiate(GameManager.Instance.cardPref);
-        gameobject.name = hasRang + "_" + suidId;
+        gameobject.name = hasRang + "_" + suitId;
         gameobject.AddComponent<cardScript>().card = this;
         sprite = gameobject.GetComponent<tk2dSprite>();
         sprite.SetSprite("back");

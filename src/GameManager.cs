@@ -145,7 +145,7 @@ public class GameManager : Singleton<GameManager>
             foreach(var c in list){
                 if (c.isVisible())
                 {
-                    pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(c.suidId);
+                    pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(c.suitId);
                     if (pileSuitItem.count() == 0 && c.hasRang == Card.Rang.As)
                     {
                         if (pileSuitItem != null)
@@ -161,7 +161,7 @@ public class GameManager : Singleton<GameManager>
                             }
                         }
                     }
-                    else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)c.hasRang - 1 && pileSuitItem.firstCard().suidId == c.suidId)
+                    else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)c.hasRang - 1 && pileSuitItem.firstCard().suitId == c.suitId)
                     {
                         listCardEnd.Add(c);
                         pileSuitItem.addCard(c);
@@ -206,7 +206,7 @@ public class GameManager : Singleton<GameManager>
     {
         if (item.isVisible())
         {
-            pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(item.suidId);
+            pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(item.suitId);
             // An empty suit pile takes only an ace; a non-empty one takes the next rank of the
             // same suit.
             if (pileSuitItem.count() == 0 && item.hasRang == Card.Rang.As)
@@ -228,7 +228,7 @@ public class GameManager : Singleton<GameManager>
                     }
                 }
             }
-            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)item.hasRang - 1 && pileSuitItem.firstCard().suidId == item.suidId)
+            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)item.hasRang - 1 && pileSuitItem.firstCard().suitId == item.suitId)
             {
                 item.SetOrder(200);
                 table.removeCard(item);
@@ -255,12 +255,12 @@ public class GameManager : Singleton<GameManager>
     {
         if (item.isVisible())
         {
-            pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(item.suidId);
+            pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(item.suitId);
             if (pileSuitItem.count() == 0 && item.hasRang == Card.Rang.As)
             {
                 return true;
             }
-            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)item.hasRang - 1 && pileSuitItem.firstCard().suidId == item.suidId)
+            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)item.hasRang - 1 && pileSuitItem.firstCard().suitId == item.suitId)
             {
                 return true;
             }
