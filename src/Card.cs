@@ -8,8 +8,8 @@ public class Card {
 
     public int id;
     public int suitId;
-    public Rang hasRang;
-    public int stt;
+    public Rang rank;
+    public int rankNumber;
     public GameObject gameobject;
 
     private bool visible;
@@ -19,10 +19,10 @@ public class Card {
     public Card(int id) {
         this.id = id;
         suitId = id / 13;
-        hasRang = (Rang)(id % 13);
-        stt = id % 13 + 1;
+        rank = (Rang)(id % 13);
+        rankNumber = id % 13 + 1;
         gameobject = Object.Instantiate(GameManager.Instance.cardPref);
-        gameobject.name = hasRang + "_" + suitId;
+        gameobject.name = rank + "_" + suitId;
         gameobject.AddComponent<cardScript>().card = this;
         sprite = gameobject.GetComponent<tk2dSprite>();
         sprite.SetSprite("back");

@@ -146,7 +146,7 @@ public class GameManager : Singleton<GameManager>
                 if (c.isVisible())
                 {
                     pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(c.suitId);
-                    if (pileSuitItem.count() == 0 && c.hasRang == Card.Rang.As)
+                    if (pileSuitItem.count() == 0 && c.rank == Card.Rang.As)
                     {
                         if (pileSuitItem != null)
                         {
@@ -161,7 +161,7 @@ public class GameManager : Singleton<GameManager>
                             }
                         }
                     }
-                    else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)c.hasRang - 1 && pileSuitItem.firstCard().suitId == c.suitId)
+                    else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().rank) == (int)c.rank - 1 && pileSuitItem.firstCard().suitId == c.suitId)
                     {
                         listCardEnd.Add(c);
                         pileSuitItem.addCard(c);
@@ -209,7 +209,7 @@ public class GameManager : Singleton<GameManager>
             pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(item.suitId);
             // An empty suit pile takes only an ace; a non-empty one takes the next rank of the
             // same suit.
-            if (pileSuitItem.count() == 0 && item.hasRang == Card.Rang.As)
+            if (pileSuitItem.count() == 0 && item.rank == Card.Rang.As)
             {
                 if (pileSuitItem != null)
                 {
@@ -228,7 +228,7 @@ public class GameManager : Singleton<GameManager>
                     }
                 }
             }
-            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)item.hasRang - 1 && pileSuitItem.firstCard().suitId == item.suitId)
+            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().rank) == (int)item.rank - 1 && pileSuitItem.firstCard().suitId == item.suitId)
             {
                 item.SetOrder(200);
                 table.removeCard(item);
@@ -240,8 +240,8 @@ public class GameManager : Singleton<GameManager>
                     CheckShowAutoComplete();
                     UpdateScore(20);
 
-                    // The sound index is capped at 10, e.g. stt 12 plays "score10".
-                    Rooster.SoundManager.Instance.PlaySound("score" + (item.stt > 10 ? 10 : item.stt));
+                    // The sound index is capped at 10, e.g. rankNumber 12 plays "score10".
+                    Rooster.SoundManager.Instance.PlaySound("score" + (item.rankNumber > 10 ? 10 : item.rankNumber));
                 }
             }
         }
@@ -256,11 +256,11 @@ public class GameManager : Singleton<GameManager>
         if (item.isVisible())
         {
             pileSuit pileSuitItem = GameScript.Instance.GetPileSuit(item.suitId);
-            if (pileSuitItem.count() == 0 && item.hasRang == Card.Rang.As)
+            if (pileSuitItem.count() == 0 && item.rank == Card.Rang.As)
             {
                 return true;
             }
-            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().hasRang) == (int)item.hasRang - 1 && pileSuitItem.firstCard().suitId == item.suitId)
+            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().rank) == (int)item.rank - 1 && pileSuitItem.firstCard().suitId == item.suitId)
             {
                 return true;
             }
