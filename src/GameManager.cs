@@ -161,7 +161,7 @@ public class GameManager : Singleton<GameManager>
                             }
                         }
                     }
-                    else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().rank) == (int)c.rank - 1 && pileSuitItem.firstCard().suitId == c.suitId)
+                    else if (pileSuitItem.count() > 0 && pileSuitItem.lastCard().rank == c.rank - 1 && pileSuitItem.firstCard().suitId == c.suitId)
                     {
                         listCardEnd.Add(c);
                         pileSuitItem.addCard(c);
@@ -228,7 +228,7 @@ public class GameManager : Singleton<GameManager>
                     }
                 }
             }
-            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().rank) == (int)item.rank - 1 && pileSuitItem.firstCard().suitId == item.suitId)
+            else if (pileSuitItem.count() > 0 && pileSuitItem.lastCard().rank == item.rank - 1 && pileSuitItem.firstCard().suitId == item.suitId)
             {
                 item.SetOrder(200);
                 table.removeCard(item);
@@ -260,7 +260,7 @@ public class GameManager : Singleton<GameManager>
             {
                 return true;
             }
-            else if (pileSuitItem.count() > 0 && (int)(pileSuitItem.lastCard().rank) == (int)item.rank - 1 && pileSuitItem.firstCard().suitId == item.suitId)
+            else if (pileSuitItem.count() > 0 && pileSuitItem.lastCard().rank == item.rank - 1 && pileSuitItem.firstCard().suitId == item.suitId)
             {
                 return true;
             }
