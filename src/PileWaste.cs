@@ -1,22 +1,22 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
-using Rooster;
 
 public class pileWaste: Pile {
     private List<Transform> wasteList;
 
     public pileWaste(Vector3 position, string name, SolitaireEnum type):base(position, name, type) {       
-        wasteList = Singleton<GameManager>.Instance.wastePointList;
+        wasteList = GameManager.Instance.wastePointList;
     }
 
     public override void drawDeck() {
-        // TH2 re-places the cards that TH1 skips when a three-card draw has more than three cards.
-        TH1();
-        TH2();
+        // placeMoreThanThreeCards re-places the cards that placeCards skips when a three-card draw
+        // has more than three cards.
+        placeCards();
+        placeMoreThanThreeCards();
         GameSave.SaveWaste(cards);
     }
-    public void TH1() {
+    public void placeCards() {
         if (cards.Count == 0) return;
         // In one-card draw every card stacks on the first waste point. Orders from 150 up keep
         // later cards on top.
@@ -39,16 +39,16 @@ public class pileWaste: Pile {
     /// <summary>
     /// With 5 cards, cards 0–2 go to the first point and cards 3 and 4 go to the second and third.
     /// </summary>
-    public void TH2() {
+    public void placeMoreThanThreeCards() {
         if (cards.Count < 4) return;
         if (GameScript.cardsToDraw == 3) {
-            int jj = 0;
+            int point = 0;
             for (int i = 0; i < cards.Count; i++) {
                 if (i <= cards.Count - 3)
                     cards[i].gameobject.transform.DOMove(wasteList[0].position, 0.2f);
                 else {
-                    jj++;
-                    cards[i].gameobject.transform.DOMove(wasteList[jj].position, 0.3f);
+                    point++;
+                    cards[i].gameobject.transform.DOMove(wasteList[point].position, 0.3f);
                 }
                 cards[i].SetOrder(150 + i);
             }
