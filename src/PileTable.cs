@@ -50,7 +50,7 @@ public class pileTable: Pile {
         if(IsStartGame) {
             // Fires after Count × 0.2 s (1.4 s for 7 cards). The table is only saved on later
             // redraws, because the flag is cleared here.
-            DOTween.Sequence().AppendInterval( (float)cards.Count * 0.2f ).AppendCallback( () => {
+            DOTween.Sequence().AppendInterval( cards.Count * 0.2f ).AppendCallback( () => {
                 SoundManager.Instance.PlaySound("newdeal");
                 IsStartGame = false;
                 });
