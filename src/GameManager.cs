@@ -11,7 +11,7 @@ using Rooster;
 public class GameManager : Singleton<GameManager>
 {
 
-    //prefash
+    //prefabs
     public GameObject content;
     public GameObject deckPref;
     public GameObject cardPref;
@@ -185,9 +185,9 @@ public class GameManager : Singleton<GameManager>
         // The next pass runs half a second later while any tableau card remains, so cards fly in
         // waves until all piles are empty.
         DOTween.Sequence().AppendInterval(.5f).AppendCallback(()=>{
-            foreach (pileTable pile1 in tablePile)
+            foreach (pileTable pile in tablePile)
             {
-                if (pile1.count() > 0)
+                if (pile.count() > 0)
                 {
                     AutoComplete();
                     break;
