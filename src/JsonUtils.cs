@@ -5,13 +5,12 @@ public class JsonUtils
 {
     /// <summary>
     /// The path is relative to a Resources folder and has no extension; a missing asset leaves
-    /// helpText null.
+    /// textAsset null.
     /// </summary>
-    public static T ParserDataFromTxtFile<T>(string from_file_txt)
+    public static T ParserDataFromTxtFile<T>(string path)
     {
-        TextAsset helpText = Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
-        T data = JsonReader.Deserialize<T>(helpText.text);
-        return data;
+        TextAsset textAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
+        return JsonReader.Deserialize<T>(textAsset.text);
     }
 
     public static string ExportDataString<T>(T inputDataObj)
@@ -21,7 +20,6 @@ public class JsonUtils
 
     public static T ParserDataFromJsonString<T>(string json)
     {
-        T data = JsonReader.Deserialize<T>(json);
-        return data;
+        return JsonReader.Deserialize<T>(json);
     }
 }
