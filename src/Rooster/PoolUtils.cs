@@ -12,28 +12,22 @@ namespace Rooster
 
         public static T Spawn<T>(Transform transform, Vector3 position, Quaternion rotation) where T : Component
         {
-            Transform newObject = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-            T component = newObject.GetComponent<T>();
-            return component;
+            return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation).GetComponent<T>();
         }
 
-        public static T Spawn<T>(string prefapName, Vector3 position, Quaternion rotation) where T : Component
+        public static T Spawn<T>(string prefabName, Vector3 position, Quaternion rotation) where T : Component
         {
-            Transform newObject = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-            T component = newObject.GetComponent<T>();
-            return component;
+            return PoolManager.Pools[POOL_KEY].Spawn(prefabName, position, rotation).GetComponent<T>();
         }
 
-        public static Transform Spawn(string prefapName, Vector3 position, Quaternion rotation)
+        public static Transform Spawn(string prefabName, Vector3 position, Quaternion rotation)
         {
-            Transform newObject = PoolManager.Pools[POOL_KEY].Spawn(prefapName, position, rotation);
-            return newObject;
+            return PoolManager.Pools[POOL_KEY].Spawn(prefabName, position, rotation);
         }
 
         public static Transform Spawn(Transform transform, Vector3 position, Quaternion rotation)
         {
-            Transform newObject = PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
-            return newObject;
+            return PoolManager.Pools[POOL_KEY].Spawn(transform, position, rotation);
         }
 
         public static void Despawn(Transform transform)
