@@ -27,8 +27,7 @@ namespace Rooster
         {
             // Keys and values are joined as given, without URL encoding; an empty dictionary
             // yields just "?".
-            var url = "?" + string.Join("&",data.Select(x => x.Key + "=" + x.Value).ToArray());
-            return url;
+            return "?" + string.Join("&",data.Select(x => x.Key + "=" + x.Value).ToArray());
         }
     }
 }
