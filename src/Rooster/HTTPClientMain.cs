@@ -45,16 +45,16 @@ namespace Rooster
         /// <summary>
         /// Lấy GET
         /// </summary>
-        /// <param name="urlPost">duong dan noi sau url chinh</param>
+        /// <param name="urlGet">duong dan noi sau url chinh</param>
         /// <param name="callback">goi callback</param>
-        public void GET(string urlPost, Action<HTTPResponseCallback> callback)
+        public void GET(string urlGet, Action<HTTPResponseCallback> callback)
         {
-            StartCoroutine(GetDataGet(urlPost, callback));
+            StartCoroutine(GetDataGet(urlGet, callback));
         }
 
-        public void GET(string urlPost , Dictionary<string, string> data, Action<HTTPResponseCallback> callback)
+        public void GET(string urlGet , Dictionary<string, string> data, Action<HTTPResponseCallback> callback)
         {
-            StartCoroutine(GetDataGet(urlPost, data, callback));
+            StartCoroutine(GetDataGet(urlGet, data, callback));
         }
 
         /// <summary>
@@ -107,13 +107,13 @@ namespace Rooster
             }
         }
 
-        IEnumerator GetDataGet(string urlPost, Dictionary<string , string> data, Action<HTTPResponseCallback> callback)
+        IEnumerator GetDataGet(string urlGet, Dictionary<string , string> data, Action<HTTPResponseCallback> callback)
         {
             // Appends the query string to the route, e.g. "list" with {a:1,b:2} becomes
             // "list?a=1&b=2".
-            urlPost += HTTPData.GenerateURL(data);
-            Debug.Log("[HTTP-GET] : " + url + urlPost);
-            WWW download = new WWW(url + urlPost);
+            urlGet += HTTPData.GenerateURL(data);
+            Debug.Log("[HTTP-GET] : " + url + urlGet);
+            WWW download = new WWW(url + urlGet);
             yield return download;
 
             //Dua ket qua tra ve
