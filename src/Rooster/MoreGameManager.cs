@@ -32,9 +32,9 @@ namespace Rooster
         /// </summary>
         void Start()
         {
-            HTTPClientMain.Instance.GET(url, (callback) =>
+            HTTPClientMain.Instance.GET(url, (response) =>
             {
-                var list = JsonUtils.ParserDataFromJsonString<MoreGameData>(callback.json);
+                var list = JsonUtils.ParserDataFromJsonString<MoreGameData>(response.json);
                 ShowMoreGame(list.data.ToList());
             });
         }
